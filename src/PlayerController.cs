@@ -2,10 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Com.LuisPedroFonseca.ProCamera2D;
 using AlreNor.Services.DevTools;
-using AlreNor.Services.DevTools.Pool;
 using AlreNor.Services.ExternalServices.Analytics;
 using AlreNor.Services.ExternalServices.Ads;
-using AlreNor.Services.ExternalServices.Promises;
 using AlreNor.Services.GameTools;
 using AlreNor.Services.GameTools.FeedbackHaptic;
 using Newtonsoft.Json;
@@ -264,6 +262,7 @@ public class PlayerController : MonoBehaviour
         }
 
         UpdateClosestTarget();
+        DrawFinishArrow();
         // Beyond 100 units from the world origin counts as a fall and respawns the player.
         if (_t.position.magnitude > 100)
         {

@@ -54,11 +54,11 @@ namespace AlreNor.Tools.Facebook
         public IPromise<AlreNor.Libs.JSON.JSONObject> ResultPromise => resultPromise;
 
         /// <summary>
-        /// Queues an empty action to run on the main thread in the next Update.
+        /// Queues the Graph call to run on the main thread in the next Update.
         /// </summary>
         public void StartCall()
         {
-            MainThreadExecutor.ExecuteInUpdate(() => { });
+            MainThreadExecutor.ExecuteInUpdate(bia);
         }
 
 

@@ -1,12 +1,8 @@
 using System.Collections;
-using Boomlagoon.JSON;
 using AlreNor.Libs.JSON;
 using AlreNor.Services.ExternalServices.Analytics;
 using AlreNor.Services.ExternalServices.Analytics.Events;
-using AlreNor.Tools.Logger;
-using AlreNor.Tools.Types;
 using AlreNor.Tools.Unity;
-using AlreNor.Tools.Utils;
 using RSG;
 using UnityEngine;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using AlreNor.Tools.Facebook;
+using Facebook.Unity;
 using UnityEngine;
 
 namespace AlreNor.Services.ExternalServices.Analytics
@@ -23,6 +24,7 @@ namespace AlreNor.Services.ExternalServices.Analytics
             var useValueToSum = false;
             var keys = key.Split(':');
             var firstKey = keys[0];
+            float? valueToSum = null;
             if (parameters == null)
             {
                 useValueToSum = true;
@@ -44,13 +46,14 @@ namespace AlreNor.Services.ExternalServices.Analytics
             {
                 // The unboxing cast needs a boxed float; a boxed int or double here throws
                 // InvalidCastException.
-                var valueToSum = (float) parameters["value"]; 
+                valueToSum = (float) parameters["value"];
                 parameters.Remove("value");
             }
             else
             {
                 useValueToSum = true;
             }
+            FB.LogAppEvent(firstKey, valueToSum, parameters);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AlreNor.Tools.Logger;
 using UnityEngine;
 
 #if UNITY_ANDROID || UNITY_IOS

@@ -1,0 +1,7 @@
+namespace AlreNor.Services.ExternalServices.Ads
+{
+    public interface IAdsProvider
+    {
+        bool IsRewardedReady { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace AlreNor.Services.ExternalServices.Ads
+{
+    [System.Serializable]
+    public class MoPubPlateformIds
+    {
+    }
+}

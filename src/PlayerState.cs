@@ -1,0 +1,1 @@
+public enum PlayerState { Fall, Hook, Roll, Finished }

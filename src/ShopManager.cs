@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ShopManager : MonoBehaviour
+{
+    public Skin selected;
+}
