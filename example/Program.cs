@@ -16,23 +16,19 @@ while ((line = Console.ReadLine()) != null)
     switch (words[0])
     {
         case "frames":
-            Frames(int.Parse(words[1]));
+            Scene.Frames(int.Parse(words[1]));
             break;
         case "down":
         case "up":
             Input.SetMouseButton(0, words[0] == "down");
-            Frames(1);
+            Scene.Frames(1);
             break;
         case "move":
             // Physics is not simulated: the player is placed there.
             player._t.position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
             break;
         case "hit":
-            var other = GameObject.Find(words[1]);
-            var hit = new Collision2D { gameObject = other, contacts = new[] { new ContactPoint2D { normal = Vector2.up } } };
-            player.gameObject.SendMessage("OnCollisionEnter2D", hit);
-            player.gameObject.SendMessage("OnCollisionStay2D", hit);
-            other.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = player.gameObject, contacts = new[] { new ContactPoint2D { normal = new Vector2(0, -1) } } });
+            Scene.Hit(words[1]);
             break;
         case "enter":
             var trigger = GameObject.Find(words[1]).GetComponent<Collider2D>();
@@ -46,7 +42,7 @@ while ((line = Console.ReadLine()) != null)
             var call = new FBDelegate(words[1]);
             call.ResultPromise.Then(json => Console.WriteLine(json)).Catch(e => Console.WriteLine(e.Message));
             call.StartCall();
-            Frames(1);
+            Scene.Frames(1);
             break;
         default:
             Console.WriteLine("unknown command: " + words[0]);
@@ -58,11 +54,6 @@ while ((line = Console.ReadLine()) != null)
         $" deaths={player.deathCount} finished={player.animationController.currentState == PlayerState.Finished} endGame={ui.endGame.activeSelf}" +
         $" progress={ui.progressBar.fillAmount:0.00} arrows={(ui.leftArrowImg.gameObject.activeSelf ? "L" : "-")}{(ui.rightArrowImg.gameObject.activeSelf ? "R" : "-")}" +
         $" timeScale={Time.timeScale:0.00} background={GameManager.Instance.colorChanger.camera.backgroundColor}");
-}
-
-static void Frames(int n)
-{
-    for (var i = 0; i < n; i++) EngineLoop.Step(1f / 60);
 }
 
 static string Name(UnityEngine.Object o) => o == null ? "-" : o.name;

@@ -119,6 +119,23 @@ public static class Scene
         world.SetActive(true);
     }
 
+    /// <summary>Runs n frames of 1/60 s.</summary>
+    public static void Frames(int n)
+    {
+        for (var i = 0; i < n; i++) EngineLoop.Step(1f / 60);
+    }
+
+    /// <summary>The physics engine's part: the player touches the named object from above.</summary>
+    public static void Hit(string name)
+    {
+        var player = PlayerController.player.gameObject;
+        var other = GameObject.Find(name);
+        var hit = new Collision2D { gameObject = other, contacts = new[] { new ContactPoint2D { normal = Vector2.up } } };
+        player.SendMessage("OnCollisionEnter2D", hit);
+        player.SendMessage("OnCollisionStay2D", hit);
+        other.SendMessage("OnCollisionEnter2D", new Collision2D { gameObject = player, contacts = new[] { new ContactPoint2D { normal = new Vector2(0, -1) } } });
+    }
+
     static GameObject Make(string name, Transform parent, float x = 0, float y = 0)
     {
         var go = new GameObject(name);

@@ -7,6 +7,7 @@ using AlreNor.Tools.Facebook;
 using Com.LuisPedroFonseca.ProCamera2D;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class GameTests : SceneTest
 {

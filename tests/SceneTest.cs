@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 // The stand-in's scene is static: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -18,17 +19,12 @@ public abstract class SceneTest
         System.Console.SetOut(log);
         PlayerController.camera = null;
         PlayerController.player = null;
-        Scene.Build();
+        Build();
         Frames(40);
     }
 
     protected static PlayerController Player => PlayerController.player;
     protected static UIManager UI => GameManager.Instance.uiManager;
-
-    protected static void Frames(int n)
-    {
-        for (var i = 0; i < n; i++) EngineLoop.Step(1f / 60);
-    }
 
     protected static void Press(bool down)
     {
@@ -42,8 +38,6 @@ public abstract class SceneTest
     protected static void Land(string name, float x, float y)
     {
         Player._t.position = new Vector2(x, y);
-        var hit = new Collision2D { gameObject = GameObject.Find(name), contacts = new[] { new ContactPoint2D { normal = Vector2.up } } };
-        Player.gameObject.SendMessage("OnCollisionEnter2D", hit);
-        Player.gameObject.SendMessage("OnCollisionStay2D", hit);
+        Hit(name);
     }
 }
