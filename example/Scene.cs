@@ -106,7 +106,7 @@ public static class Scene
         var controller = player.AddComponent<PlayerController>();
         controller.animationController = player.AddComponent<PlayerAnimationController>();
         controller.spawnFX = Make("SpawnFX", prefabs.transform);
-        controller.spawnFX.AddComponent<ParticleSystem>();
+        controller.spawnFX.AddComponent<ParticleSystem>().main.duration = 0.4f;
         controller.confettisPrefab = Make("Confetti", prefabs.transform);
         controller.cameraZoomOnEndGame = 6;
         Make("Trail", player.transform).AddComponent<TrailRenderer>().time = 0.5f;

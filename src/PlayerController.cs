@@ -197,7 +197,7 @@ public class PlayerController : MonoBehaviour
         var ps = fx.GetComponent<ParticleSystem>();
 
         Sequence.Create()
-            .AddDelay(ps.time * timeToSpawn)
+            .AddDelay(ps.main.duration * timeToSpawn)
             .AddAction(() =>
             {
                 var trailRd = _trailRd;

@@ -53,13 +53,16 @@ public class GameTests : SceneTest
         Player._t.position = new Vector2(15, -150);
         Frames(2);
         Assert.Equal(1, Player.deathCount);
+        // Parked out of sight while the first part of the spawn effect plays.
+        Assert.NotEqual(Player.startingPos, (Vector2)Player._t.position);
+        Frames(20);
         Assert.Equal(Player.startingPos, (Vector2)Player._t.position);
         Assert.Contains("FB.LogAppEvent level valueToSum=0.5 {\"name\":\"respawn\",\"key2\":\"1\"}", log.ToString());
 
         for (var i = 0; i < Player.nbOfDeathBeforeSkip; i++)
         {
             Player._t.position = new Vector2(0, -150);
-            Frames(2);
+            Frames(20);
         }
         Assert.Equal(Player.nbOfDeathBeforeSkip - 1, Player.deathCount);
         Assert.False(UI.skipButton.activeSelf);

@@ -118,7 +118,12 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public float time;
+        public MainModule main;
+
+        public struct MainModule
+        {
+            public float duration;
+        }
     }
 
     public class Sprite : Object { }
