@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AlreNor.Libs.JSON;
+using AlreNor.Services.ExternalServices.Ads;
 using AlreNor.Services.ExternalServices.Analytics;
 using AlreNor.Tools.Facebook;
 using Com.LuisPedroFonseca.ProCamera2D;
@@ -186,6 +187,12 @@ public class GameTests : SceneTest
         target.MarkAsClosest();
         Assert.Equal(2, State("Target3"));
         Assert.True(target.halo.activeSelf);
+    }
+
+    [Fact]
+    public void InterstitialLoadHandsBackAPromiseBeforeAnyDisplay()
+    {
+        Assert.NotNull(GameObject.Find("Ads").GetComponent<MoPubProvider>().LoadInterstitial());
     }
 
     [Fact]

@@ -45,7 +45,7 @@ namespace AlreNor.Services.ExternalServices.Ads
 		private bool adUnitsInitialized ;
 		private bool isInterstitialReady;
 
-		private Promise<bool> interPromise;
+		private Promise<bool> interPromise = new Promise<bool>();
 
 		private bool loadingInterstitial;
 		private bool showingBanner;
@@ -165,7 +165,7 @@ namespace AlreNor.Services.ExternalServices.Ads
 		#endregion
 
 		/// <summary>
-		/// Hands back the promise from the latest DisplayInterstitial call, which is null before
+		/// Hands back the promise from the latest DisplayInterstitial call, or a pending one before
 		/// the first such call.
 		/// </summary>
 		public IPromise<bool> LoadInterstitial()
