@@ -446,7 +446,7 @@ public class PlayerController : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.name == "ForceFinish")
+        if (other.gameObject.name == "ForceFinish" && !finished)
         {
             Finish();
             return;
