@@ -58,11 +58,11 @@ namespace AlreNor.Tools.Facebook
         /// </summary>
         public void StartCall()
         {
-            MainThreadExecutor.ExecuteInUpdate(bia);
+            MainThreadExecutor.ExecuteInUpdate(CallGraphApi);
         }
 
 
-        void bia()
+        void CallGraphApi()
         {
             FB.API(route, HttpMethod.GET, Deleg, parameters);
         }
