@@ -522,11 +522,11 @@ public class PlayerController : MonoBehaviour
         // Only counts when landing from above the finish object.
         if (finished || _t.position.y < other.transform.position.y) return;
 
-        var arrowScale = finishLine.transform.localScale;
+        var finishScale = finishLine.transform.localScale;
         // Allowed horizontal range is size.y*scale.y + size.x*scale.x each side of the finish
         // centre; size 2x1 at scale 1 gives +/-3.
-        if (_t.position.x < finishLine.transform.position.x - (finishSize.y * arrowScale.y + finishSize.x * arrowScale.x) ||
-            _t.position.x > finishLine.transform.position.x + (finishSize.y * arrowScale.y + finishSize.x * arrowScale.x)) return;
+        if (_t.position.x < finishLine.transform.position.x - (finishSize.y * finishScale.y + finishSize.x * finishScale.x) ||
+            _t.position.x > finishLine.transform.position.x + (finishSize.y * finishScale.y + finishSize.x * finishScale.x)) return;
 
         Finish(other);
     }
