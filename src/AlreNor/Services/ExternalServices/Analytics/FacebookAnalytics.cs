@@ -37,7 +37,7 @@ namespace AlreNor.Services.ExternalServices.Analytics
                     var keyForStats = $"key{i}";
                     if (i == 1)
                     {
-                        keyForStats = $"name";
+                        keyForStats = "name";
                     }
                     parameters[keyForStats] = keys[i];
                 }
